@@ -325,6 +325,7 @@ public class GameController : MonoBehaviour
     void GetChannelfromLocally()
     {
         Loader.Instance.Loaderdeactivation();
+        Call_LoginSuccessful();
     }
 
     public void Call_LoginSuccessful()
@@ -571,7 +572,7 @@ public class GameController : MonoBehaviour
 
     }
 
-    private string CreateClientUrl()
+    public string CreateClientUrl()
     {
         if (CurrentUserData.server_info.server_protocol == "http")
         {

@@ -1,0 +1,124 @@
+// The start: builds the scene that the Unity editor would hold, runs its frames and reads typed actions.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class Host
+{
+    public static void Main()
+    {
+        Build();
+        for (string line; !Application.quit && (line = Console.ReadLine()) != null;)
+        {
+            Do(line);
+        }
+    }
+
+    public static void Build()
+    {
+        GameObject scene = new GameObject("GameController");
+        GameController controller = scene.AddComponent<GameController>();
+        Fill(controller, scene.AddComponent<ScreenHandler>(), scene.AddComponent<UIController>(), scene.AddComponent<APIhandler>(), new GameObject("Loader").AddComponent<Loader>(), new GameObject("ErrorManager").AddComponent<ErrorManager>(), new GameObject("MovieInformation").AddComponent<MovieInformation>(), new GameObject("SeriesInformation").AddComponent<SeriesInformation>());
+        foreach (TypeOfChannels type in Enum.GetValues<TypeOfChannels>())
+        {
+            GameObject view = new GameObject(type.ToString());
+            view.transform.SetParent(Engine.Find("DashBoard").transform);
+            view.AddComponent<frame8.ScrollRectItemsAdapter.IPTVScroolView_MovieCategory>().typeOfChannels = type;
+        }
+        UIController ui = controller.UIControllerInstance;
+        ui.toggleCheckbox.targetGraphic = ui.toggleCheckbox.gameObject.AddComponent<Image>();
+        ui.check_uncheck = new Sprite[] { new Sprite { name = "check" }, new Sprite { name = "uncheck" } };
+        foreach (InputField box in new InputField[] { ui.channelSearchBox, ui.movieSearchBox })
+        {
+            box.gameObject.SetActive(false);
+            box.gameObject.AddComponent<OnFocushandler>();
+        }
+        GameObject prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        Engine.Find("UserTilePrefab").AddComponent<Button>().transform.SetParent(prefabs.transform);
+        Engine.Find("ItemPrefab").AddComponent<Text>().transform.SetParent(prefabs.transform);
+        controller.umpPlayerObj_Mov.AddComponent<UniversalMediaPlayer>();
+        controller.APIhandlerInstance.loginApi = "player_api.php?";
+        Engine.Run();
+    }
+
+    // Points each empty serialized field at the scene's own script of its type, else at a new child named after it.
+    static void Fill(params Component[] components)
+    {
+        foreach (Component component in components)
+        {
+            foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                Type type = field.FieldType;
+                if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsDefined(typeof(HideInInspector)) && type.IsSubclassOf(typeof(UnityEngine.Object)) && field.GetValue(component) == null)
+                {
+                    object value = type.Namespace == null ? Engine.Find(type) : null;
+                    if (value == null)
+                    {
+                        GameObject child = new GameObject(field.Name);
+                        child.transform.SetParent(component.transform);
+                        child.SetActive(type != typeof(GameObject));
+                        value = type == typeof(GameObject) ? child : child.AddComponent(type);
+                        if (type.Namespace == null)
+                        {
+                            Fill((Component)value);
+                        }
+                    }
+                    field.SetValue(component, value);
+                }
+            }
+        }
+    }
+
+    public static void Do(string line)
+    {
+        string[] words = line.Split(' ');
+        string[] name = words[0].Split('.');
+        if (name[0] == "type")
+        {
+            Engine.Find(words[1]).GetComponent<InputField>().text = string.Join(" ", words[2..]);
+        }
+        else if (name[0] == "toggle")
+        {
+            Toggle toggle = Engine.Find(words[1]).GetComponent<Toggle>();
+            toggle.isOn = !toggle.isOn;
+        }
+        else if (name[0] == "click")
+        {
+            bool right = words[^1] == "right";
+            Click(string.Join(" ", words[1..(right ? ^1 : ^0)]), new PointerEventData { button = right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left });
+        }
+        else if (name[0] == "key")
+        {
+            Input.pressed = Enum.Parse<KeyCode>(words[1]);
+        }
+        else
+        {
+            Type type = Type.GetType(name[0]);
+            MethodInfo method = type.GetMethods().First(m => m.Name == name[1] && m.GetParameters().Length == words.Length - 1);
+            method.Invoke(Engine.Find(type), method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray());
+        }
+        Engine.Run();
+    }
+
+    // Sends the click to the click handlers of the shown text's object, or of its nearest parent that has one.
+    static void Click(string text, PointerEventData click)
+    {
+        foreach (GameObject shown in Engine.objects.ToArray())
+        {
+            Transform tile = shown.transform;
+            while (tile?.GetComponent<IPointerClickHandler>() == null && tile != null)
+            {
+                tile = tile.parent;
+            }
+            if (tile != null && shown.activeInHierarchy && shown.GetComponent<Text>()?.text == text)
+            {
+                tile.gameObject.components.OfType<IPointerClickHandler>().ToList().ForEach(handler => handler.OnPointerClick(click));
+                return;
+            }
+        }
+    }
+}

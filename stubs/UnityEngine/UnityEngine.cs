@@ -1,0 +1,326 @@
+// Stand-in for the Unity engine: what the scripts call, with no renderer; the screen is printed a line each.
+// Engine (the frames), Input.pressed and Application.quit are the stand-in's own, for the host and tests.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace UnityEngine;
+
+public class Object
+{
+    public string name;
+
+    public static T FindObjectOfType<T>() where T : Object => (T)(Object)Engine.Find(typeof(T));
+
+    public static void Destroy(Object obj) => Engine.Remove((GameObject)obj);
+
+    public static T Instantiate<T>(T original, Transform parent) where T : Object
+    {
+        Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
+        Copy((original as Component)?.gameObject ?? original as GameObject, parent, copies);
+        foreach (Object copy in copies.Values)
+        {
+            foreach (FieldInfo field in copy.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (field.FieldType.Namespace == "UnityEngine.Events")
+                {
+                    field.SetValue(copy, Activator.CreateInstance(field.FieldType));
+                }
+                else if (field.GetValue(copy) is Object value && copies.ContainsKey(value))
+                {
+                    field.SetValue(copy, copies[value]);
+                }
+            }
+        }
+        copies.Values.OfType<Component>().ToList().ForEach(c => c.Wake());
+        return (T)copies[original];
+    }
+
+    static void Copy(GameObject original, Transform parent, Dictionary<Object, Object> copies)
+    {
+        GameObject copy = new GameObject(original.name);
+        copy.activeSelf = original.activeSelf;
+        copy.transform.SetParent(parent);
+        copies[original] = copy;
+        copies[original.transform] = copy.transform;
+        foreach (Component component in original.components.FindAll(c => !(c is Transform)))
+        {
+            Component clone = (Component)component.MemberwiseClone();
+            clone.gameObject = copy;
+            copy.components.Add(clone);
+            copies[component] = clone;
+        }
+        foreach (Transform child in original.transform)
+        {
+            Copy(child.gameObject, copy.transform, copies);
+        }
+    }
+}
+
+public class Component : Object
+{
+    public GameObject gameObject;
+
+    public Transform transform => gameObject.transform;
+
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+    internal void Call(string method) => GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
+
+    internal void Wake()
+    {
+        Call("Awake");
+        if (gameObject.activeInHierarchy)
+        {
+            Call("OnEnable");
+        }
+    }
+}
+
+public class Transform : Component, IEnumerable
+{
+    private List<Transform> children = new List<Transform>();
+
+    public Transform parent { get; private set; }
+
+    public void SetParent(Transform parent)
+    {
+        this.parent?.children.Remove(this);
+        this.parent = parent;
+        parent?.children.Add(this);
+    }
+
+    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+}
+
+public class RectTransform : Transform { }
+
+public class MonoBehaviour : Component
+{
+    internal bool started;
+
+    public void StartCoroutine(IEnumerator routine)
+    {
+        Engine.routines.Add(new Routine { owner = this, steps = routine });
+        Engine.Step(Engine.routines[^1]);
+    }
+
+    public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
+
+    public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time));
+
+    IEnumerator Later(string methodName, float time)
+    {
+        yield return new WaitForSeconds(time);
+        Call(methodName);
+    }
+}
+
+public class GameObject : Object
+{
+    public List<Component> components = new List<Component>();
+    public Transform transform;
+
+    public GameObject(string name)
+    {
+        this.name = name;
+        transform = AddComponent<RectTransform>();
+        Engine.objects.Add(this);
+    }
+
+    public bool activeSelf { get; internal set; } = true;
+
+    public bool activeInHierarchy => activeSelf && (transform?.parent == null || transform.parent.gameObject.activeInHierarchy);
+
+    public void SetActive(bool value)
+    {
+        if (activeSelf != value)
+        {
+            activeSelf = value;
+            Engine.Print(this, value ? "shown" : "hidden");
+            if (activeInHierarchy)
+            {
+                components.ForEach(c => c.Call("OnEnable"));
+            }
+        }
+    }
+
+    public T GetComponent<T>() => (T)(object)components.Find(c => c is T);
+
+    public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+    public Component AddComponent(Type type)
+    {
+        Component component = (Component)Activator.CreateInstance(type);
+        component.gameObject = this;
+        component.name = name;
+        components.Add(component);
+        component.Wake();
+        return component;
+    }
+}
+
+public class WaitForSeconds
+{
+    public float seconds;
+
+    public WaitForSeconds(float seconds) => this.seconds = seconds;
+}
+
+public class SerializeField : Attribute { }
+
+public class HideInInspector : Attribute { }
+
+public class Sprite : Object { }
+
+public enum KeyCode { None = 0, Escape = 27 }
+
+public static class Input
+{
+    public static KeyCode pressed;
+
+    public static bool GetKeyDown(KeyCode key) => key == pressed;
+}
+
+public static class Application
+{
+    public static string persistentDataPath = Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/IPTV").FullName;
+    public static bool quit;
+
+    public static void Quit() => quit = true;
+}
+
+public static class PlayerPrefs
+{
+    static string PrefFile(string key) => Application.persistentDataPath + "/" + key + ".pref";
+
+    public static bool HasKey(string key) => File.Exists(PrefFile(key));
+
+    public static int GetInt(string key) => HasKey(key) ? int.Parse(File.ReadAllText(PrefFile(key))) : 0;
+
+    public static void SetInt(string key, int value) => File.WriteAllText(PrefFile(key), value.ToString());
+}
+
+public class WWWForm { }
+
+public class WWW : IDisposable
+{
+    static HttpClient client = new HttpClient();
+    public string text;
+    public string error;
+
+    public WWW(string url)
+    {
+        try
+        {
+            HttpResponseMessage response = client.GetAsync(url).Result;
+            text = response.Content.ReadAsStringAsync().Result;
+            error = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
+        }
+        catch (Exception e)
+        {
+            error = e.GetBaseException().Message;
+        }
+    }
+
+    public void Dispose() { }
+}
+
+public static class JsonUtility
+{
+    static JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, NumberHandling = JsonNumberHandling.AllowReadingFromString };
+
+    public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
+
+    public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
+}
+
+public class Routine
+{
+    public MonoBehaviour owner;
+    public IEnumerator steps;
+    public float wake;
+}
+
+public static class Engine
+{
+    public static List<GameObject> objects = new List<GameObject>();
+    public static List<Routine> routines = new List<Routine>();
+    public static float time;
+
+    public static void Print(Object obj, string shown) => Console.WriteLine("[" + obj.name + "] " + shown);
+
+    public static GameObject Find(string name) => objects.Find(o => o.name == name);
+
+    public static Component Find(Type type) => objects.Find(o => o.activeInHierarchy && o.components.Exists(type.IsInstanceOfType))?.components.Find(type.IsInstanceOfType);
+
+    internal static void Remove(GameObject gameObject)
+    {
+        objects.Remove(gameObject);
+        gameObject.transform.SetParent(null);
+        foreach (Transform child in gameObject.transform)
+        {
+            Remove(child.gameObject);
+        }
+    }
+
+    internal static void Step(Routine routine)
+    {
+        if (!routine.steps.MoveNext())
+        {
+            routines.Remove(routine);
+        }
+        else if (routine.steps.Current is WaitForSeconds wait)
+        {
+            routine.wake = time + wait.seconds;
+        }
+    }
+
+    public static void Frame()
+    {
+        time += 0.1f;
+        List<Routine> due = routines.FindAll(r => r.wake <= time);
+        foreach (GameObject gameObject in objects.ToArray())
+        {
+            foreach (MonoBehaviour behaviour in gameObject.components.FindAll(c => c is MonoBehaviour && gameObject.activeInHierarchy))
+            {
+                if (!behaviour.started)
+                {
+                    behaviour.started = true;
+                    behaviour.Call("Start");
+                }
+                behaviour.Call("Update");
+            }
+        }
+        foreach (Routine routine in due)
+        {
+            if (routines.Contains(routine))
+            {
+                Step(routine);
+            }
+        }
+        Input.pressed = KeyCode.None;
+    }
+
+    public static void Run()
+    {
+        do
+        {
+            Frame();
+        }
+        while (routines.Count > 0);
+    }
+
+    public static void Clear()
+    {
+        objects.Clear();
+        routines.Clear();
+        Application.quit = false;
+    }
+}
