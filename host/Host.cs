@@ -20,15 +20,14 @@ public class Host
     public static void Build()
     {
         GameObject scene = new GameObject("GameController");
-        GameController controller = scene.AddComponent<GameController>();
-        Fill(controller, scene.AddComponent<ScreenHandler>(), scene.AddComponent<UIController>(), scene.AddComponent<APIhandler>(), new GameObject("Loader").AddComponent<Loader>(), new GameObject("ErrorManager").AddComponent<ErrorManager>(), new GameObject("MovieInformation").AddComponent<MovieInformation>(), new GameObject("SeriesInformation").AddComponent<SeriesInformation>());
+        Fill(scene.AddComponent<GameController>(), scene.AddComponent<ScreenHandler>(), scene.AddComponent<UIController>(), scene.AddComponent<APIhandler>(), new GameObject("Loader").AddComponent<Loader>(), new GameObject("ErrorManager").AddComponent<ErrorManager>(), new GameObject("MovieInformation").AddComponent<MovieInformation>(), new GameObject("SeriesInformation").AddComponent<SeriesInformation>());
         foreach (TypeOfChannels type in Enum.GetValues<TypeOfChannels>())
         {
             GameObject view = new GameObject(type.ToString());
             view.transform.SetParent(Engine.Find("DashBoard").transform);
             view.AddComponent<frame8.ScrollRectItemsAdapter.IPTVScroolView_MovieCategory>().typeOfChannels = type;
         }
-        UIController ui = controller.UIControllerInstance;
+        UIController ui = GameController.Instance.UIControllerInstance;
         ui.toggleCheckbox.targetGraphic = ui.toggleCheckbox.gameObject.AddComponent<Image>();
         ui.check_uncheck = new Sprite[] { new Sprite { name = "check" }, new Sprite { name = "uncheck" } };
         foreach (InputField box in new InputField[] { ui.channelSearchBox, ui.movieSearchBox })
@@ -40,8 +39,8 @@ public class Host
         prefabs.SetActive(false);
         Engine.Find("UserTilePrefab").AddComponent<Button>().transform.SetParent(prefabs.transform);
         Engine.Find("ItemPrefab").AddComponent<Text>().transform.SetParent(prefabs.transform);
-        controller.umpPlayerObj_Mov.AddComponent<UniversalMediaPlayer>();
-        controller.APIhandlerInstance.loginApi = "player_api.php?";
+        GameController.Instance.umpPlayerObj_Mov.AddComponent<UniversalMediaPlayer>();
+        GameController.Instance.APIhandlerInstance.loginApi = "player_api.php?";
         Engine.Run();
     }
 
@@ -50,7 +49,7 @@ public class Host
     {
         foreach (Component component in components)
         {
-            foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            foreach (FieldInfo field in component.GetType().GetFields(Engine.Members))
             {
                 Type type = field.FieldType;
                 if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsDefined(typeof(HideInInspector)) && type.IsSubclassOf(typeof(UnityEngine.Object)) && field.GetValue(component) == null)
@@ -77,6 +76,7 @@ public class Host
     {
         string[] words = line.Split(' ');
         string[] name = words[0].Split('.');
+        bool right = words[^1] == "right";
         if (name[0] == "type")
         {
             Engine.Find(words[1]).GetComponent<InputField>().text = string.Join(" ", words[2..]);
@@ -88,7 +88,6 @@ public class Host
         }
         else if (name[0] == "click")
         {
-            bool right = words[^1] == "right";
             Click(string.Join(" ", words[1..(right ? ^1 : ^0)]), new PointerEventData { button = right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left });
         }
         else if (name[0] == "key")
@@ -104,13 +103,13 @@ public class Host
         Engine.Run();
     }
 
-    // Sends the click to the click handlers of the shown text's object, or of its nearest parent that has one.
+    // Sends the click to the handlers of the shown text's object, or of its nearest parent that has one.
     static void Click(string text, PointerEventData click)
     {
         foreach (GameObject shown in Engine.objects.ToArray())
         {
             Transform tile = shown.transform;
-            while (tile?.GetComponent<IPointerClickHandler>() == null && tile != null)
+            while (tile != null && tile.GetComponent<IPointerClickHandler>() == null)
             {
                 tile = tile.parent;
             }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace frame8.ScrollRectItemsAdapter
@@ -7,28 +6,27 @@ namespace frame8.ScrollRectItemsAdapter
     {
         public TypeOfChannels typeOfChannels;
 
-        private void Awake() => GameController.Instance.LoginSuccessful += ShowCategories;
+        GameController controller => GameController.Instance;
+
+        private void Awake() => controller.LoginSuccessful += ShowCategories;
 
         void ShowCategories()
         {
-            ServerAPIDATA channels = GameController.Instance.CurrentUserChannels;
-            List<Categories> categories = typeOfChannels == TypeOfChannels.LiveStream ? channels.categories_LiveStream : typeOfChannels == TypeOfChannels.Movies ? channels.categories_Movie : channels.categories_Series;
-            GameController.Instance.ScreenHandlerInstance.ClearList(transform);
-            foreach (Categories category in categories)
+            ServerAPIDATA channels = controller.CurrentUserChannels;
+            controller.ScreenHandlerInstance.ClearList(transform);
+            foreach (Categories category in typeOfChannels == TypeOfChannels.LiveStream ? channels.categories_LiveStream : typeOfChannels == TypeOfChannels.Movies ? channels.categories_Movie : channels.categories_Series)
             {
-                GameController.Instance.ScreenHandlerInstance.CreateTile(transform, category.category_name, () => OpenCategory(category));
-            }
-        }
-
-        void OpenCategory(Categories category)
-        {
-            if (typeOfChannels == TypeOfChannels.LiveStream)
-            {
-                GameController.Instance.OpenChannelListPanel(category);
-            }
-            else
-            {
-                GameController.Instance.OpenMovieListPanel(category, this, typeOfChannels);
+                controller.ScreenHandlerInstance.CreateTile(transform, category.category_name, () =>
+                {
+                    if (typeOfChannels == TypeOfChannels.LiveStream)
+                    {
+                        controller.OpenChannelListPanel(category);
+                    }
+                    else
+                    {
+                        controller.OpenMovieListPanel(category, this, typeOfChannels);
+                    }
+                });
             }
         }
     }

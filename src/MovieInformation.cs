@@ -8,43 +8,43 @@ public class MovieInformation : MonoBehaviour
 
     [SerializeField] private Text MovieName, MoviePlot;
 
+    GameController controller => GameController.Instance;
+
     private void Awake()
     {
         Instance = this;
-        GameController.Instance.MovieInfoGetSuccesFully += ShowMovie;
+        controller.MovieInfoGetSuccesFully += ShowMovie;
     }
 
     void ShowMovie()
     {
-        AvailableChannel movie = GameController.Instance.currentMovieInfo.movie_data;
+        AvailableChannel movie = controller.currentMovieInfo.movie_data;
         MovieName.text = movie.name;
-        MoviePlot.text = GameController.Instance.currentMovieInfo.info.plot;
-        GameController.Instance.MovieIndex = CategoryMovies().FindIndex(m => m.stream_id == movie.stream_id);
+        MoviePlot.text = controller.currentMovieInfo.info.plot;
+        controller.MovieIndex = CategoryMovies().FindIndex(m => m.stream_id == movie.stream_id);
         Play("movie", movie.stream_id + "." + movie.container_extension);
     }
 
-    // Plays <server>/<kind>/<username>/<password>/<file> on the movie player.
     public void Play(string kind, string file)
     {
-        user_info user = GameController.Instance.CurrentUserData.user_info;
-        GameController.Instance.umpPlayerObj_Mov.SetActive(true);
-        UniversalMediaPlayer player = GameController.Instance.umpPlayerObj_Mov.GetComponent<UniversalMediaPlayer>();
-        player.Path = GameController.Instance.CreateClientUrl() + "/" + kind + "/" + user.username + "/" + user.password + "/" + file;
+        user_info user = controller.CurrentUserData.user_info;
+        controller.umpPlayerObj_Mov.SetActive(true);
+        UniversalMediaPlayer player = controller.umpPlayerObj_Mov.GetComponent<UniversalMediaPlayer>();
+        player.Path = controller.CreateClientUrl() + "/" + kind + "/" + user.username + "/" + user.password + "/" + file;
         player.Play();
     }
 
-    List<AvailableChannel> CategoryMovies() => GameController.Instance.CurrentUserChannels.available_channele_Movie.FindAll(m => m.category_id == GameController.Instance.CurrentCategories.category_id);
+    List<AvailableChannel> CategoryMovies() => controller.CurrentUserChannels.available_channele_Movie.FindAll(m => m.category_id == controller.CurrentCategories.category_id);
 
-    public void SetNextVideo() => PlayMovieAt(GameController.Instance.MovieIndex + 1);
+    public void SetNextVideo() => PlayMovieAt(controller.MovieIndex + 1);
 
-    public void SetPreviousVideo() => PlayMovieAt(GameController.Instance.MovieIndex - 1);
+    public void SetPreviousVideo() => PlayMovieAt(controller.MovieIndex - 1);
 
     void PlayMovieAt(int index)
     {
-        List<AvailableChannel> movies = CategoryMovies();
-        if (index >= 0 && index < movies.Count)
+        if (index >= 0 && index < CategoryMovies().Count)
         {
-            GameController.Instance.CallMovieInfo(movies[index].stream_id.ToString());
+            controller.CallMovieInfo(CategoryMovies()[index].stream_id.ToString());
         }
     }
 }

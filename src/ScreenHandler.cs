@@ -53,7 +53,7 @@ public class ScreenHandler : MonoBehaviour
         tile.onClick.AddListener(onClick);
     }
 
-    // A tile for an item of the current category whose name holds the search box's text, ignoring case.
+    // A tile in the list for an item of the current category whose name holds the search box's text.
     void CreateTile(string category, string name, InputField searchBox, UnityAction onClick)
     {
         if (category == controller.CurrentCategories.category_id && name.ToLower().Contains(searchBox.text.ToLower()))

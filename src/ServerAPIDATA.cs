@@ -1,73 +1,61 @@
-using System;
 using System.Collections.Generic;
 
-[Serializable]
 public class USERDATA
 {
     public user_info user_info;
     public server_info server_info;
 }
 
-[Serializable]
 public class user_info
 {
     public string username, password, nickName, message, status, exp_date;
     public int auth;
 }
 
-[Serializable]
 public class server_info
 {
     public string url, port, server_protocol, time_now;
 }
 
-[Serializable]
 public class Categories
 {
     public string category_id, category_name;
 }
 
-[Serializable]
 public class AvailableChannel
 {
     public string name, category_id, container_extension;
     public int stream_id;
 }
 
-[Serializable]
 public class AvailableChannel_Stream
 {
     public string name, category_id;
     public int series_id;
 }
 
-[Serializable]
 public class Episode
 {
     public string id, title, container_extension;
     public int season;
 }
 
-[Serializable]
 public class Movie_INFO
 {
     public MovieDetails info;
     public AvailableChannel movie_data;
 }
 
-[Serializable]
 public class MovieDetails
 {
     public string plot;
 }
 
-[Serializable]
 public class Series_INFO
 {
     public Dictionary<string, List<Episode>> episodes;
 }
 
-[Serializable]
 public class ServerAPIDATA
 {
     public string username;
@@ -78,13 +66,11 @@ public class ServerAPIDATA
 }
 
 // Holds a JSON array, which JsonUtility reads and writes only inside an object.
-[Serializable]
 public class JsonList<T>
 {
     public List<T> items = new();
 }
 
-[Serializable]
 public class FAVDATA
 {
 }

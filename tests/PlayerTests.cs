@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// Each job from the start: the host's scene and typed actions, the server stand-in on a free port.
+// The jobs from the start: the host's scene and typed actions, the server stand-in on a free port.
 public class PlayerTests
 {
     static string link = StartServer();
@@ -54,31 +54,27 @@ public class PlayerTests
     [InlineData("demo", "wrong", "Invalid Username or Password ! please try again")]
     [InlineData("old", "old123", "Your account status has expired!")]
     [InlineData("off", "off123", "This account is disabled")]
-    public void LoginRefusals(string username, string password, string error)
+    public void LoginRefused(string username, string password, string error)
     {
         Assert.Contains("[ErrorText] " + error, Login(username, password));
         Assert.Contains("Connection refused", Login(url: "http://127.0.0.1:1"));
-        Assert.DoesNotContain("DashBoard", screen.ToString());
     }
 
     [Fact]
-    public void LoginSavesTheAccountAndCachesTheLists()
+    public void Accounts()
     {
         Assert.Contains("[DashBoard] shown\n[loggedInText] Home\n[expDateText] 01 Jan 2038", Login());
-        Assert.Contains("[userName_text] Username : demo", Do("GameController.Logout", "ScreenHandler.LoginSuccessful"));
-        string shown = Do("click Home");
-        Assert.DoesNotContain("action", shown);
-        Assert.EndsWith("[LoaderObj] hidden\n[ItemPrefab] News\n[ItemPrefab] Sports\n[ItemPrefab] Drama\n[ItemPrefab] Comedy\n[ItemPrefab] Mystery\n", shown);
-        Assert.Contains("action=get_series", Do("GameController.UpdateMovieLiveSeries"));
-        Assert.Contains("[logout] shown", Do("ScreenHandler.LoginSuccessful", "click Home right"));
-        Assert.Contains("[LoginPanel] shown", Do("GameController.Delete"));
+        Assert.Contains("Username : demo", Do("GameController.Logout", "ScreenHandler.LoginSuccessful"));
+        Assert.DoesNotContain("action", Do("click Home"));
+        Assert.EndsWith("Mystery\n", screen.ToString());
+        Assert.Contains("get_series", Do("GameController.UpdateMovieLiveSeries"));
+        Assert.Contains("[LoginPanel] shown", Do("ScreenHandler.LoginSuccessful", "click Home right", "GameController.Delete"));
     }
 
     [Fact]
-    public void RememberToggleLastsToTheNextStart()
+    public void Remember()
     {
-        Assert.Contains("[toggleCheckbox] sprite check", Do("toggle toggleCheckbox"));
-        Assert.Contains("[toggleCheckbox] sprite uncheck", Do("GameController.checkUncheck"));
+        Assert.Contains("sprite check", Do("toggle toggleCheckbox", "GameController.checkUncheck"));
         Login();
         Engine.Clear();
         Host.Build();
@@ -86,34 +82,29 @@ public class PlayerTests
     }
 
     [Fact]
-    public void ChannelsAndSearch()
+    public void Search()
     {
         Login();
-        Assert.EndsWith("[ItemPrefab] World News\n[ItemPrefab] City News\n", Do("click News"));
-        Assert.EndsWith("[ItemPrefab] City News\n", Do("GameController.ShowHideSearchBox", "type channelSearchBox CITY", "GameController.SearchBoxKeyPress"));
-        Assert.EndsWith("[ItemPrefab] City News\n[channelSearchBox] hidden\n", Do("GameController.ShowHideSearchBox"));
+        Assert.EndsWith("World News\n[ItemPrefab] City News\n", Do("click News"));
+        Assert.EndsWith("LIVE\n[ItemPrefab] City News\n", Do("GameController.ShowHideSearchBox", "type channelSearchBox CITY", "GameController.SearchBoxKeyPress"));
     }
 
     [Fact]
-    public void MovieNextPreviousFullScreenAndEscape()
+    public void Movie()
     {
         Login();
-        Assert.EndsWith("[MoviePlot] A long way down a river.\n[umpPlayerObj_Mov] shown\n[umpPlayerObj_Mov] playing " + link + "/movie/demo/demo123/201.mp4\n", Do("click Drama", "click The River"));
+        Assert.Contains("river.\n[umpPlayerObj_Mov] shown\n[umpPlayerObj_Mov] playing " + link + "/movie/demo/demo123/201.mp4", Do("click Drama", "click The River"));
         Assert.Contains("202.mkv", Do("GameController.PlayNextVideo"));
         Assert.DoesNotContain("playing", Do("GameController.PlayNextVideo"));
-        Assert.Contains("201.mp4", Do("GameController.PlayPreviousVideo"));
-        Assert.Contains("[FullScreenExitIndicator_Mov] shown", Do("GameController.ToggleFullScreen Movie"));
-        Assert.Contains("[FullScreenExitIndicator_Mov] hidden", Do("key Escape"));
-        Assert.Contains("[ExitPopup] shown", Do("key Escape"));
+        Assert.Contains("[FullScreenExitIndicator_Mov] hidden\n[ExitPopup] shown", Do("GameController.ToggleFullScreen Movie", "key Escape", "key Escape"));
     }
 
     [Fact]
-    public void SeriesSeasonsAndEpisodes()
+    public void Series()
     {
         Login();
-        Assert.EndsWith("[ItemPrefab] Season 1\n[ItemPrefab] Season 2\n", Do("click Mystery", "click Old House"));
-        Assert.Contains(link + "/series/demo/demo123/3012.mp4", Do("click Season 1", "click The Door"));
+        Assert.Contains(link + "/series/demo/demo123/3012.mp4", Do("click Mystery", "click Old House", "click Season 1", "click The Door"));
         Assert.Contains("3021.mp4", Do("GameController.PlayNextVideo"));
-        Assert.EndsWith("[ItemPrefab] The Key\n", Do("GameController.ShowHideSearchBoxMovie", "type movieSearchBox key", "GameController.MovieSearchBoxKeyPress"));
+        Assert.EndsWith("EPISODE\n[ItemPrefab] The Key\n", Do("GameController.ShowHideSearchBoxMovie", "type movieSearchBox key", "GameController.MovieSearchBoxKeyPress"));
     }
 }

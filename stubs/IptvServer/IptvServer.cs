@@ -1,6 +1,8 @@
 // Stand-in for an IPTV panel server: answers GET /player_api.php from data.json and prints each request.
 using System;
+using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -27,52 +29,37 @@ public class IptvServer
             {
                 HttpListenerContext context = listener.GetContext();
                 Console.WriteLine("GET " + context.Request.Url.PathAndQuery);
-                string json = context.Request.Url.AbsolutePath == "/player_api.php" ? Reply(context.Request) : null;
-                context.Response.StatusCode = json == null ? 404 : 200;
-                context.Response.Close(Encoding.UTF8.GetBytes(json ?? ""), false);
+                context.Response.Close(Encoding.UTF8.GetBytes(Answer(context.Request.QueryString, context.Request.Url).ToJsonString()), false);
             }
         }) { IsBackground = true }.Start();
     }
 
-    static JsonNode Find(string list, string key, string value)
+    static JsonNode Answer(NameValueCollection query, Uri url)
     {
-        foreach (JsonNode item in data[list].AsArray())
+        JsonNode user = data["accounts"][query["username"]]?.DeepClone();
+        if (user?["password"].ToString() != query["password"])
         {
-            if (item[key].ToString() == value)
-            {
-                return item.DeepClone();
-            }
+            return JsonNode.Parse("{\"user_info\":{\"auth\":0}}");
         }
-        return null;
-    }
-
-    static string Reply(HttpListenerRequest request)
-    {
-        string action = request.QueryString["action"];
-        JsonNode user = Find("accounts", "username", request.QueryString["username"]);
-        if (user?["password"].ToString() != request.QueryString["password"])
+        if (query["action"] == "get_vod_info")
         {
-            return "{\"user_info\":{\"auth\":0}}";
+            JsonNode movie = data["get_vod_streams"].AsArray().First(m => m["stream_id"].ToString() == query["vod_id"]).DeepClone();
+            return new JsonObject { ["info"] = new JsonObject { ["plot"] = movie["plot"].DeepClone() }, ["movie_data"] = movie };
         }
-        if (action == "get_vod_info")
+        if (query["action"] == "get_series_info")
         {
-            JsonNode movie = Find("get_vod_streams", "stream_id", request.QueryString["vod_id"]);
-            return new JsonObject { ["info"] = new JsonObject { ["plot"] = movie["plot"].DeepClone() }, ["movie_data"] = movie }.ToJsonString();
+            return new JsonObject { ["episodes"] = data["episodes"][query["series_id"]].DeepClone() };
         }
-        if (action == "get_series_info")
+        if (query["action"] != null)
         {
-            return new JsonObject { ["episodes"] = data["episodes"][request.QueryString["series_id"]].DeepClone() }.ToJsonString();
-        }
-        if (action != null)
-        {
-            return data[action]?.ToJsonString();
+            return data[query["action"]].DeepClone();
         }
         user["auth"] = 1;
         if (long.Parse(user["exp_date"].ToString()) < DateTimeOffset.UtcNow.ToUnixTimeSeconds())
         {
             user["status"] = "Expired";
         }
-        JsonObject server = new JsonObject { ["url"] = request.Url.Host, ["port"] = request.Url.Port.ToString(), ["server_protocol"] = "http", ["time_now"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
-        return new JsonObject { ["user_info"] = user, ["server_info"] = server }.ToJsonString();
+        JsonObject server = new JsonObject { ["url"] = url.Host, ["port"] = url.Port.ToString(), ["server_protocol"] = "http", ["time_now"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
+        return new JsonObject { ["user_info"] = user, ["server_info"] = server };
     }
 }

@@ -50,17 +50,12 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        private string shown;
-
-        public string text { get => shown; set { shown = value; Engine.Print(this, value); } }
-    }
-
-    public class InputField : MonoBehaviour
-    {
         private string shown = "";
 
         public string text { get => shown; set { shown = value; Engine.Print(this, value); } }
     }
+
+    public class InputField : Text { }
 
     public class Image : Graphic
     {

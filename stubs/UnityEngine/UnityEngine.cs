@@ -15,18 +15,16 @@ namespace UnityEngine;
 public class Object
 {
     public string name;
-
     public static T FindObjectOfType<T>() where T : Object => (T)(Object)Engine.Find(typeof(T));
-
     public static void Destroy(Object obj) => Engine.Remove((GameObject)obj);
 
     public static T Instantiate<T>(T original, Transform parent) where T : Object
     {
         Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
         Copy((original as Component)?.gameObject ?? original as GameObject, parent, copies);
-        foreach (Object copy in copies.Values)
+        foreach (Component copy in copies.Values.OfType<Component>())
         {
-            foreach (FieldInfo field in copy.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            foreach (FieldInfo field in copy.GetType().GetFields(Engine.Members))
             {
                 if (field.FieldType.Namespace == "UnityEngine.Events")
                 {
@@ -66,12 +64,9 @@ public class Object
 public class Component : Object
 {
     public GameObject gameObject;
-
     public Transform transform => gameObject.transform;
-
     public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-    internal void Call(string method) => GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
+    internal void Call(string method) => GetType().GetMethod(method, Engine.Members)?.Invoke(this, null);
 
     internal void Wake()
     {
@@ -86,8 +81,8 @@ public class Component : Object
 public class Transform : Component, IEnumerable
 {
     private List<Transform> children = new List<Transform>();
-
     public Transform parent { get; private set; }
+    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
     public void SetParent(Transform parent)
     {
@@ -95,8 +90,6 @@ public class Transform : Component, IEnumerable
         this.parent = parent;
         parent?.children.Add(this);
     }
-
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 }
 
 public class RectTransform : Transform { }
@@ -104,16 +97,14 @@ public class RectTransform : Transform { }
 public class MonoBehaviour : Component
 {
     internal bool started;
+    public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
+    public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time));
 
     public void StartCoroutine(IEnumerator routine)
     {
         Engine.routines.Add(new Routine { owner = this, steps = routine });
         Engine.Step(Engine.routines[^1]);
     }
-
-    public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
-
-    public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time));
 
     IEnumerator Later(string methodName, float time)
     {
@@ -126,6 +117,10 @@ public class GameObject : Object
 {
     public List<Component> components = new List<Component>();
     public Transform transform;
+    public bool activeSelf { get; internal set; } = true;
+    public bool activeInHierarchy => activeSelf && (transform?.parent == null || transform.parent.gameObject.activeInHierarchy);
+    public T GetComponent<T>() => (T)(object)components.Find(c => c is T);
+    public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
     public GameObject(string name)
     {
@@ -133,10 +128,6 @@ public class GameObject : Object
         transform = AddComponent<RectTransform>();
         Engine.objects.Add(this);
     }
-
-    public bool activeSelf { get; internal set; } = true;
-
-    public bool activeInHierarchy => activeSelf && (transform?.parent == null || transform.parent.gameObject.activeInHierarchy);
 
     public void SetActive(bool value)
     {
@@ -150,10 +141,6 @@ public class GameObject : Object
             }
         }
     }
-
-    public T GetComponent<T>() => (T)(object)components.Find(c => c is T);
-
-    public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
     public Component AddComponent(Type type)
     {
@@ -169,7 +156,6 @@ public class GameObject : Object
 public class WaitForSeconds
 {
     public float seconds;
-
     public WaitForSeconds(float seconds) => this.seconds = seconds;
 }
 
@@ -179,65 +165,54 @@ public class HideInInspector : Attribute { }
 
 public class Sprite : Object { }
 
+public class WWWForm { }
+
 public enum KeyCode { None = 0, Escape = 27 }
 
 public static class Input
 {
     public static KeyCode pressed;
-
     public static bool GetKeyDown(KeyCode key) => key == pressed;
 }
 
 public static class Application
 {
-    public static string persistentDataPath = Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/IPTV").FullName;
+    public static string persistentDataPath = Directory.CreateDirectory(Path.GetTempPath() + "IPTV").FullName;
     public static bool quit;
-
     public static void Quit() => quit = true;
 }
 
 public static class PlayerPrefs
 {
     static string PrefFile(string key) => Application.persistentDataPath + "/" + key + ".pref";
-
     public static bool HasKey(string key) => File.Exists(PrefFile(key));
-
     public static int GetInt(string key) => HasKey(key) ? int.Parse(File.ReadAllText(PrefFile(key))) : 0;
-
     public static void SetInt(string key, int value) => File.WriteAllText(PrefFile(key), value.ToString());
 }
-
-public class WWWForm { }
 
 public class WWW : IDisposable
 {
     static HttpClient client = new HttpClient();
-    public string text;
-    public string error;
+    public string text, error;
+    public void Dispose() { }
 
     public WWW(string url)
     {
         try
         {
-            HttpResponseMessage response = client.GetAsync(url).Result;
-            text = response.Content.ReadAsStringAsync().Result;
-            error = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
+            text = client.GetStringAsync(url).Result;
         }
         catch (Exception e)
         {
             error = e.GetBaseException().Message;
         }
     }
-
-    public void Dispose() { }
 }
 
 public static class JsonUtility
 {
     static JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, NumberHandling = JsonNumberHandling.AllowReadingFromString };
-
     public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
-
     public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
 }
 
@@ -250,14 +225,12 @@ public class Routine
 
 public static class Engine
 {
+    public const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     public static List<GameObject> objects = new List<GameObject>();
     public static List<Routine> routines = new List<Routine>();
     public static float time;
-
     public static void Print(Object obj, string shown) => Console.WriteLine("[" + obj.name + "] " + shown);
-
     public static GameObject Find(string name) => objects.Find(o => o.name == name);
-
     public static Component Find(Type type) => objects.Find(o => o.activeInHierarchy && o.components.Exists(type.IsInstanceOfType))?.components.Find(type.IsInstanceOfType);
 
     internal static void Remove(GameObject gameObject)
@@ -270,6 +243,7 @@ public static class Engine
         }
     }
 
+    // A WaitForSeconds waits that long in the stand-in's clock, anything else yielded a frame.
     internal static void Step(Routine routine)
     {
         if (!routine.steps.MoveNext())
