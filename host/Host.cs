@@ -1,4 +1,4 @@
-// The start: builds the scene that the Unity editor would hold, runs its frames and reads typed actions.
+// The start: builds the scene, runs its frames and reads typed actions.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -39,12 +39,11 @@ public class Host
         prefabs.SetActive(false);
         Engine.Find("UserTilePrefab").AddComponent<Button>().transform.SetParent(prefabs.transform);
         Engine.Find("ItemPrefab").AddComponent<Text>().transform.SetParent(prefabs.transform);
-        GameController.Instance.umpPlayerObj_Mov.AddComponent<UniversalMediaPlayer>();
         GameController.Instance.APIhandlerInstance.loginApi = "player_api.php?";
         Engine.Run();
     }
 
-    // Points each empty serialized field at the scene's own script of its type, else at a new child named after it.
+    // A serialized field gets the scene's own script of its type, else a new child named after it.
     static void Fill(params Component[] components)
     {
         foreach (Component component in components)
@@ -52,7 +51,7 @@ public class Host
             foreach (FieldInfo field in component.GetType().GetFields(Engine.Members))
             {
                 Type type = field.FieldType;
-                if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsDefined(typeof(HideInInspector)) && type.IsSubclassOf(typeof(UnityEngine.Object)) && field.GetValue(component) == null)
+                if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && type.IsSubclassOf(typeof(UnityEngine.Object)) && field.GetValue(component) == null)
                 {
                     object value = type.Namespace == null ? Engine.Find(type) : null;
                     if (value == null)
@@ -103,7 +102,6 @@ public class Host
         Engine.Run();
     }
 
-    // Sends the click to the handlers of the shown text's object, or of its nearest parent that has one.
     static void Click(string text, PointerEventData click)
     {
         foreach (GameObject shown in Engine.objects.ToArray())

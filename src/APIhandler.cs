@@ -51,35 +51,20 @@ public class APIhandler : MonoBehaviour
         }, api + "get_live_categories", api + "get_live_streams", api + "get_vod_categories", api + "get_vod_streams", api + "get_series_categories", api + "get_series"));
     }
 
+    // Not written: issue 5 did not fit the size ceiling.
     public IEnumerator Movie_Info(string streamId)
     {
-        return Get(answers =>
-        {
-            controller.currentMovieInfo = JsonUtility.FromJson<Movie_INFO>(answers[0]);
-            controller.Call_MovieInfoGetSuccesFully();
-        }, UserApi() + "get_vod_info&vod_id=" + streamId);
+        yield break;
     }
 
     public void CallGetSeries_Channel(string seriesId, bool isEpisode)
     {
-        StartCoroutine(Get(answers =>
-        {
-            foreach (KeyValuePair<string, List<Episode>> season in JsonUtility.FromJson<Series_INFO>(answers[0]).episodes)
-            {
-                controller.CurrentUserChannels.categories_Seasons.Add(new Categories { category_id = season.Key, category_name = "Season " + season.Key });
-                controller.CurrentUserChannels.available_episodes.AddRange(season.Value);
-            }
-            controller.CallSeasonList(isEpisode);
-        }, UserApi() + "get_series_info&series_id=" + seriesId));
     }
 
     string Api(string link, string username, string password) => link + "/" + loginApi + "username=" + username + "&password=" + password;
 
-    string UserApi() => Api(controller.CreateClientUrl(), controller.CurrentUserData.user_info.username, controller.CurrentUserData.user_info.password) + "&action=";
-
     List<T> Items<T>(string array) => JsonUtility.FromJson<JsonList<T>>("{\"items\":" + array + "}").items;
 
-    // Gets each url in turn; then the loader goes off and the answers are handed on, or the first error is shown.
     IEnumerator Get(UnityAction<string[]> done, params string[] urls)
     {
         string[] answers = new string[urls.Length];

@@ -572,7 +572,7 @@ public class GameController : MonoBehaviour
 
     }
 
-    public string CreateClientUrl()
+    private string CreateClientUrl()
     {
         if (CurrentUserData.server_info.server_protocol == "http")
         {

@@ -53,7 +53,7 @@ public class ScreenHandler : MonoBehaviour
         tile.onClick.AddListener(onClick);
     }
 
-    // A tile in the list for an item of the current category whose name holds the search box's text.
+    // An item of the current category whose name holds the search box's text.
     void CreateTile(string category, string name, InputField searchBox, UnityAction onClick)
     {
         if (category == controller.CurrentCategories.category_id && name.ToLower().Contains(searchBox.text.ToLower()))
@@ -97,7 +97,7 @@ public class ScreenHandler : MonoBehaviour
     {
         foreach (AvailableChannel movie in ShowList("MOVIES").available_channele_Movie)
         {
-            CreateTile(movie.category_id, movie.name, controller.UIControllerInstance.movieSearchBox, () => controller.CallMovieInfo(movie.stream_id.ToString()));
+            CreateTile(movie.category_id, movie.name, controller.UIControllerInstance.movieSearchBox, null);
         }
     }
 
@@ -105,37 +105,12 @@ public class ScreenHandler : MonoBehaviour
     {
         foreach (AvailableChannel_Stream series in ShowList("SERIES").available_channels_SeriesStream)
         {
-            CreateTile(series.category_id, series.name, controller.UIControllerInstance.movieSearchBox, () =>
-            {
-                controller.currentAvailableChannel_Stream = series;
-                controller.CallSeriesInfo();
-            });
+            CreateTile(series.category_id, series.name, controller.UIControllerInstance.movieSearchBox, null);
         }
     }
 
+    // Not written: issue 5 did not fit the size ceiling.
     public void CallCreateEpisodeListPanel(bool isEpisode)
     {
-        ServerAPIDATA channels = ShowList("EPISODE");
-        if (!isEpisode)
-        {
-            foreach (Categories season in channels.categories_Seasons)
-            {
-                CreateTile(ListPanel.transform, season.category_name, () =>
-                {
-                    controller.CurrentCategories = season;
-                    controller.CallSeasonList(true);
-                });
-            }
-            return;
-        }
-        for (int i = 0; i < channels.available_episodes.Count; i++)
-        {
-            int index = i;
-            CreateTile(channels.available_episodes[i].season.ToString(), channels.available_episodes[i].title, controller.UIControllerInstance.movieSearchBox, () =>
-            {
-                controller.EpisodeIndex = index;
-                controller.SetVid();
-            });
-        }
     }
 }

@@ -1,29 +1,21 @@
 using UnityEngine;
 
+// Not written: issue 5 did not fit the size ceiling.
 public class SeriesInformation : MonoBehaviour
 {
     public static SeriesInformation Instance;
-
-    GameController controller => GameController.Instance;
 
     private void Awake() => Instance = this;
 
     public void SetVideo()
     {
-        controller.currentEpisodes = controller.CurrentUserChannels.available_episodes[controller.EpisodeIndex];
-        MovieInformation.Instance.Play("series", controller.currentEpisodes.id + "." + controller.currentEpisodes.container_extension);
     }
 
-    public void SetNextVideo() => PlayEpisodeAt(controller.EpisodeIndex + 1);
-
-    public void SetPreviousVideo() => PlayEpisodeAt(controller.EpisodeIndex - 1);
-
-    void PlayEpisodeAt(int index)
+    public void SetNextVideo()
     {
-        if (index >= 0 && index < controller.CurrentUserChannels.available_episodes.Count)
-        {
-            controller.EpisodeIndex = index;
-            SetVideo();
-        }
+    }
+
+    public void SetPreviousVideo()
+    {
     }
 }

@@ -24,7 +24,7 @@ public class Categories
 
 public class AvailableChannel
 {
-    public string name, category_id, container_extension;
+    public string name, category_id;
     public int stream_id;
 }
 
@@ -36,24 +36,10 @@ public class AvailableChannel_Stream
 
 public class Episode
 {
-    public string id, title, container_extension;
-    public int season;
 }
 
 public class Movie_INFO
 {
-    public MovieDetails info;
-    public AvailableChannel movie_data;
-}
-
-public class MovieDetails
-{
-    public string plot;
-}
-
-public class Series_INFO
-{
-    public Dictionary<string, List<Episode>> episodes;
 }
 
 public class ServerAPIDATA
@@ -65,7 +51,7 @@ public class ServerAPIDATA
     public List<Episode> available_episodes = new();
 }
 
-// Holds a JSON array, which JsonUtility reads and writes only inside an object.
+// JsonUtility reads and writes a JSON array only inside an object.
 public class JsonList<T>
 {
     public List<T> items = new();

@@ -14,9 +14,6 @@ public class UIController : MonoBehaviour
     [SerializeField] private InputField userName, password, link, nickName;
     [SerializeField] private GameObject manageUsersButton;
     [SerializeField] private Text loggedInText, expDateText;
-    [SerializeField] private Image fullScreenPanel;
-
-    private Transform playerParent;
 
     public string UserName() => userName.text;
 
@@ -42,13 +39,8 @@ public class UIController : MonoBehaviour
         movieSearchBox.text = string.Empty;
     }
 
+    // Not written: issue 5 did not fit the size ceiling.
     public void PlayToFullScreenToggle(bool fullScreen, RectTransform playerImage, GameObject exitIndicator)
     {
-        if (fullScreen)
-        {
-            playerParent = playerImage.parent;
-        }
-        playerImage.SetParent(fullScreen ? fullScreenPanel.transform : playerParent);
-        exitIndicator.SetActive(fullScreen);
     }
 }

@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// The jobs from the start: the host's scene and typed actions, the server stand-in on a free port.
+// The jobs through the host's scene and typed actions, the server stand-in on a free port.
 public class PlayerTests
 {
     static string link = StartServer();
@@ -42,10 +42,10 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Start()
+    public void StartAndWindow()
     {
         Assert.EndsWith("[LoginPanelClient] shown\n", screen.ToString());
-        Assert.Contains("coming soon", Do("GameController.ComingSoon", "GameController.MinimizeApplication", "GameController.Quit"));
+        Assert.Contains("Thanks\n[ErrorPopup] shown\n[ExitPopup] shown", Do("GameController.ComingSoon", "key Escape", "GameController.MinimizeApplication", "GameController.Quit"));
         Assert.True(Application.quit);
     }
 
@@ -61,7 +61,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Accounts()
+    public void AccountsAndTheCache()
     {
         Assert.Contains("[DashBoard] shown\n[loggedInText] Home\n[expDateText] 01 Jan 2038", Login());
         Assert.Contains("Username : demo", Do("GameController.Logout", "ScreenHandler.LoginSuccessful"));
@@ -72,7 +72,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Remember()
+    public void RememberToggle()
     {
         Assert.Contains("sprite check", Do("toggle toggleCheckbox", "GameController.checkUncheck"));
         Login();
@@ -82,29 +82,13 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Search()
+    public void ListsAndSearch()
     {
         Login();
         Assert.EndsWith("World News\n[ItemPrefab] City News\n", Do("click News"));
         Assert.EndsWith("LIVE\n[ItemPrefab] City News\n", Do("GameController.ShowHideSearchBox", "type channelSearchBox CITY", "GameController.SearchBoxKeyPress"));
-    }
-
-    [Fact]
-    public void Movie()
-    {
-        Login();
-        Assert.Contains("river.\n[umpPlayerObj_Mov] shown\n[umpPlayerObj_Mov] playing " + link + "/movie/demo/demo123/201.mp4", Do("click Drama", "click The River"));
-        Assert.Contains("202.mkv", Do("GameController.PlayNextVideo"));
-        Assert.DoesNotContain("playing", Do("GameController.PlayNextVideo"));
-        Assert.Contains("[FullScreenExitIndicator_Mov] hidden\n[ExitPopup] shown", Do("GameController.ToggleFullScreen Movie", "key Escape", "key Escape"));
-    }
-
-    [Fact]
-    public void Series()
-    {
-        Login();
-        Assert.Contains(link + "/series/demo/demo123/3012.mp4", Do("click Mystery", "click Old House", "click Season 1", "click The Door"));
-        Assert.Contains("3021.mp4", Do("GameController.PlayNextVideo"));
-        Assert.EndsWith("EPISODE\n[ItemPrefab] The Key\n", Do("GameController.ShowHideSearchBoxMovie", "type movieSearchBox key", "GameController.MovieSearchBoxKeyPress"));
+        Assert.EndsWith("City News\n[channelSearchBox] hidden\n", Do("GameController.ShowHideSearchBox"));
+        Assert.EndsWith("SERIES\n[DashBoard] hidden\n[ListPanel] shown\n[ItemPrefab] Old House\n", Do("ScreenHandler.ShowDashBoard", "click Mystery"));
+        Assert.EndsWith("MOVIES\n[ItemPrefab] Night Train\n", Do("ScreenHandler.ShowDashBoard", "click Drama", "GameController.ShowHideSearchBoxMovie", "type movieSearchBox train", "GameController.MovieSearchBoxKeyPress"));
     }
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -40,15 +39,6 @@ public class IptvServer
         if (user?["password"].ToString() != query["password"])
         {
             return JsonNode.Parse("{\"user_info\":{\"auth\":0}}");
-        }
-        if (query["action"] == "get_vod_info")
-        {
-            JsonNode movie = data["get_vod_streams"].AsArray().First(m => m["stream_id"].ToString() == query["vod_id"]).DeepClone();
-            return new JsonObject { ["info"] = new JsonObject { ["plot"] = movie["plot"].DeepClone() }, ["movie_data"] = movie };
-        }
-        if (query["action"] == "get_series_info")
-        {
-            return new JsonObject { ["episodes"] = data["episodes"][query["series_id"]].DeepClone() };
         }
         if (query["action"] != null)
         {

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UI, events and pointer events: what the scripts call. Texts and images print what they show.
+// Stand-in for Unity's UI, events and pointer events, and for the media player asset.
+using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 
@@ -68,7 +69,9 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour, IPointerClickHandler
     {
-        public UnityEvent onClick = new UnityEvent();
+        public UnityEvent onClick;
+
+        private void Awake() => onClick = new UnityEvent();
 
         public void OnPointerClick(PointerEventData eventData)
         {
@@ -88,3 +91,5 @@ namespace UnityEngine.UI
         public bool isOn { get => on; set { if (on != value) { on = value; onValueChanged.Invoke(value); } } }
     }
 }
+
+public class UniversalMediaPlayer : MonoBehaviour { }

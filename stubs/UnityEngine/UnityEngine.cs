@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: what the scripts call, with no renderer; the screen is printed a line each.
-// Engine (the frames), Input.pressed and Application.quit are the stand-in's own, for the host and tests.
+// Stand-in for the Unity engine: what the scripts call, printing what a screen would show.
+// Engine, Input.pressed and Application.quit are its own, for the host and the tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,7 +8,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace UnityEngine;
 
@@ -26,11 +25,7 @@ public class Object
         {
             foreach (FieldInfo field in copy.GetType().GetFields(Engine.Members))
             {
-                if (field.FieldType.Namespace == "UnityEngine.Events")
-                {
-                    field.SetValue(copy, Activator.CreateInstance(field.FieldType));
-                }
-                else if (field.GetValue(copy) is Object value && copies.ContainsKey(value))
+                if (field.GetValue(copy) is Object value && copies.ContainsKey(value))
                 {
                     field.SetValue(copy, copies[value]);
                 }
@@ -211,7 +206,7 @@ public class WWW : IDisposable
 
 public static class JsonUtility
 {
-    static JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, NumberHandling = JsonNumberHandling.AllowReadingFromString };
+    static JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
     public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
     public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
 }
@@ -243,7 +238,6 @@ public static class Engine
         }
     }
 
-    // A WaitForSeconds waits that long in the stand-in's clock, anything else yielded a frame.
     internal static void Step(Routine routine)
     {
         if (!routine.steps.MoveNext())
