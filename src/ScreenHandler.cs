@@ -54,11 +54,11 @@ public class ScreenHandler : MonoBehaviour
     }
 
     // An item of the current category whose name holds the search box's text.
-    void CreateTile(string category, string name, InputField searchBox, UnityAction onClick)
+    void CreateTile(string category, string name, InputField searchBox)
     {
         if (category == controller.CurrentCategories.category_id && name.ToLower().Contains(searchBox.text.ToLower()))
         {
-            CreateTile(ListPanel.transform, name, onClick);
+            CreateTile(ListPanel.transform, name, null);
         }
     }
 
@@ -76,7 +76,7 @@ public class ScreenHandler : MonoBehaviour
         controller.CurrentCategories = category;
         foreach (AvailableChannel channel in ShowList("LIVE").available_channele_LiveStream)
         {
-            CreateTile(channel.category_id, channel.name, controller.UIControllerInstance.channelSearchBox, null);
+            CreateTile(channel.category_id, channel.name, controller.UIControllerInstance.channelSearchBox);
         }
     }
 
@@ -97,7 +97,7 @@ public class ScreenHandler : MonoBehaviour
     {
         foreach (AvailableChannel movie in ShowList("MOVIES").available_channele_Movie)
         {
-            CreateTile(movie.category_id, movie.name, controller.UIControllerInstance.movieSearchBox, null);
+            CreateTile(movie.category_id, movie.name, controller.UIControllerInstance.movieSearchBox);
         }
     }
 
@@ -105,7 +105,7 @@ public class ScreenHandler : MonoBehaviour
     {
         foreach (AvailableChannel_Stream series in ShowList("SERIES").available_channels_SeriesStream)
         {
-            CreateTile(series.category_id, series.name, controller.UIControllerInstance.movieSearchBox, null);
+            CreateTile(series.category_id, series.name, controller.UIControllerInstance.movieSearchBox);
         }
     }
 

@@ -162,7 +162,7 @@ public class Sprite : Object { }
 
 public class WWWForm { }
 
-public enum KeyCode { None = 0, Escape = 27 }
+public enum KeyCode { None, Escape = 27 }
 
 public static class Input
 {
