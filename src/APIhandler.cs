@@ -51,7 +51,7 @@ public class APIhandler : MonoBehaviour
         }, api + "get_live_categories", api + "get_live_streams", api + "get_vod_categories", api + "get_vod_streams", api + "get_series_categories", api + "get_series"));
     }
 
-    // Not written: issue 5 did not fit the size ceiling.
+    // Not written (issue 5): see the README.
     public IEnumerator Movie_Info(string streamId)
     {
         yield break;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Not written: issue 5 did not fit the size ceiling.
+// Not written (issue 5): see the README.
 public class MovieInformation : MonoBehaviour
 {
     public static MovieInformation Instance;

@@ -109,7 +109,7 @@ public class ScreenHandler : MonoBehaviour
         }
     }
 
-    // Not written: issue 5 did not fit the size ceiling.
+    // Not written (issue 5): see the README.
     public void CallCreateEpisodeListPanel(bool isEpisode)
     {
     }

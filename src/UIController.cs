@@ -39,7 +39,7 @@ public class UIController : MonoBehaviour
         movieSearchBox.text = string.Empty;
     }
 
-    // Not written: issue 5 did not fit the size ceiling.
+    // Not written (issue 5): see the README.
     public void PlayToFullScreenToggle(bool fullScreen, RectTransform playerImage, GameObject exitIndicator)
     {
     }

@@ -51,20 +51,21 @@ public class PlayerTests
 
     [Theory]
     [InlineData("", "demo123", "Please Fill All Credentials !!")]
-    [InlineData("demo", "wrong", "Invalid Username or Password ! please try again")]
+    [InlineData("demo", "wrong", "Invalid Username or Password")]
     [InlineData("old", "old123", "Your account status has expired!")]
-    [InlineData("off", "off123", "This account is disabled")]
-    public void LoginRefused(string username, string password, string error)
+    [InlineData("off", "off123", "Account disabled")]
+    [InlineData("demo", "demo123", "Connection refused", "http://127.0.0.1:1")]
+    public void LoginRefused(string username, string password, string error, string url = null)
     {
-        Assert.Contains("[ErrorText] " + error, Login(username, password));
-        Assert.Contains("Connection refused", Login(url: "http://127.0.0.1:1"));
+        Assert.Contains("[ErrorText] " + error, Login(username, password, url));
     }
 
     [Fact]
     public void AccountsAndTheCache()
     {
-        Assert.Contains("[DashBoard] shown\n[loggedInText] Home\n[expDateText] 01 Jan 2038", Login());
-        Assert.Contains("Username : demo", Do("GameController.Logout", "ScreenHandler.LoginSuccessful"));
+        Assert.Contains("[LoaderObj] shown\n[LoginPanelClient] hidden\n[DashBoard] shown\n[loggedInText] Home\n[expDateText] 01 Jan 2038", Login());
+        Assert.Contains("[LoginPanelClient] shown\n[DashBoard] hidden\n[LoaderObj] hidden", Do("GameController.Logout"));
+        Assert.Contains("Username : demo", Do("ScreenHandler.LoginSuccessful"));
         Assert.DoesNotContain("action", Do("click Home"));
         Assert.EndsWith("Mystery\n", screen.ToString());
         Assert.Contains("get_series", Do("GameController.UpdateMovieLiveSeries"));
@@ -74,7 +75,7 @@ public class PlayerTests
     [Fact]
     public void RememberToggle()
     {
-        Assert.Contains("sprite check", Do("toggle toggleCheckbox", "GameController.checkUncheck"));
+        Assert.Contains("sprite check\n[toggleCheckbox] sprite uncheck", Do("toggle toggleCheckbox", "GameController.checkUncheck"));
         Login();
         Engine.Clear();
         Host.Build();

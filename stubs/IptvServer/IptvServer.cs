@@ -1,4 +1,4 @@
-// Stand-in for an IPTV panel server: answers GET /player_api.php from data.json and prints each request.
+// Stand-in for an IPTV panel server: answers player_api.php from data.json, printing each request.
 using System;
 using System.Collections.Specialized;
 using System.IO;
@@ -42,7 +42,7 @@ public class IptvServer
         }
         if (query["action"] != null)
         {
-            return data[query["action"]].DeepClone();
+            return data[query["action"]];
         }
         user["auth"] = 1;
         if (long.Parse(user["exp_date"].ToString()) < DateTimeOffset.UtcNow.ToUnixTimeSeconds())

@@ -289,6 +289,5 @@ public static class Engine
     {
         objects.Clear();
         routines.Clear();
-        Application.quit = false;
     }
 }
