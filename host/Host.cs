@@ -1,7 +1,6 @@
 // The start: builds the scene, runs its frames and reads typed actions.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -20,7 +19,7 @@ public class Host
     public static void Build()
     {
         GameObject scene = new GameObject("GameController");
-        Fill(scene.AddComponent<GameController>(), scene.AddComponent<ScreenHandler>(), scene.AddComponent<UIController>(), scene.AddComponent<APIhandler>(), new GameObject("Loader").AddComponent<Loader>(), new GameObject("ErrorManager").AddComponent<ErrorManager>(), new GameObject("MovieInformation").AddComponent<MovieInformation>(), new GameObject("SeriesInformation").AddComponent<SeriesInformation>());
+        Engine.Fill(scene.AddComponent<GameController>(), scene.AddComponent<ScreenHandler>(), scene.AddComponent<UIController>(), scene.AddComponent<APIhandler>(), new GameObject("Loader").AddComponent<Loader>(), new GameObject("ErrorManager").AddComponent<ErrorManager>(), new GameObject("MovieInformation").AddComponent<MovieInformation>(), new GameObject("SeriesInformation").AddComponent<SeriesInformation>());
         foreach (TypeOfChannels type in Enum.GetValues<TypeOfChannels>())
         {
             GameObject view = new GameObject(type.ToString());
@@ -39,36 +38,7 @@ public class Host
         prefabs.SetActive(false);
         Engine.Find("UserTilePrefab").AddComponent<Button>().transform.SetParent(prefabs.transform);
         Engine.Find("ItemPrefab").AddComponent<Text>().transform.SetParent(prefabs.transform);
-        GameController.Instance.APIhandlerInstance.loginApi = "player_api.php?";
         Engine.Run();
-    }
-
-    // A serialized field gets the scene's own script of its type, else a new child named after it.
-    static void Fill(params Component[] components)
-    {
-        foreach (Component component in components)
-        {
-            foreach (FieldInfo field in component.GetType().GetFields(Engine.Members))
-            {
-                Type type = field.FieldType;
-                if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && type.IsSubclassOf(typeof(UnityEngine.Object)) && field.GetValue(component) == null)
-                {
-                    object value = type.Namespace == null ? Engine.Find(type) : null;
-                    if (value == null)
-                    {
-                        GameObject child = new GameObject(field.Name);
-                        child.transform.SetParent(component.transform);
-                        child.SetActive(type != typeof(GameObject));
-                        value = type == typeof(GameObject) ? child : child.AddComponent(type);
-                        if (type.Namespace == null)
-                        {
-                            Fill((Component)value);
-                        }
-                    }
-                    field.SetValue(component, value);
-                }
-            }
-        }
     }
 
     public static void Do(string line)
@@ -96,8 +66,7 @@ public class Host
         else
         {
             Type type = Type.GetType(name[0]);
-            MethodInfo method = type.GetMethods().First(m => m.Name == name[1] && m.GetParameters().Length == words.Length - 1);
-            method.Invoke(Engine.Find(type), method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray());
+            type.GetMethod(name[1], Array.ConvertAll(words[1..], word => typeof(string))).Invoke(Engine.Find(type), words[1..]);
         }
         Engine.Run();
     }

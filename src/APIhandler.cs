@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 public class APIhandler : MonoBehaviour
 {
-    public string loginApi;
+    public string loginApi = "player_api.php?";
     public USERDATA logininfo;
 
     GameController controller => GameController.Instance;

@@ -69,9 +69,7 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour, IPointerClickHandler
     {
-        public UnityEvent onClick;
-
-        private void Awake() => onClick = new UnityEvent();
+        public UnityEvent onClick = new UnityEvent();
 
         public void OnPointerClick(PointerEventData eventData)
         {

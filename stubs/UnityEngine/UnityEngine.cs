@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Text.Json;
@@ -19,40 +18,17 @@ public class Object
 
     public static T Instantiate<T>(T original, Transform parent) where T : Object
     {
-        Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-        Copy((original as Component)?.gameObject ?? original as GameObject, parent, copies);
-        foreach (Component copy in copies.Values.OfType<Component>())
+        GameObject copy = new GameObject(original.name);
+        copy.transform.SetParent(parent);
+        foreach (Component component in (original as Component).gameObject.components)
         {
-            foreach (FieldInfo field in copy.GetType().GetFields(Engine.Members))
+            if (!(component is Transform))
             {
-                if (field.GetValue(copy) is Object value && copies.ContainsKey(value))
-                {
-                    field.SetValue(copy, copies[value]);
-                }
+                copy.AddComponent(component.GetType());
             }
         }
-        copies.Values.OfType<Component>().ToList().ForEach(c => c.Wake());
-        return (T)copies[original];
-    }
-
-    static void Copy(GameObject original, Transform parent, Dictionary<Object, Object> copies)
-    {
-        GameObject copy = new GameObject(original.name);
-        copy.activeSelf = original.activeSelf;
-        copy.transform.SetParent(parent);
-        copies[original] = copy;
-        copies[original.transform] = copy.transform;
-        foreach (Component component in original.components.FindAll(c => !(c is Transform)))
-        {
-            Component clone = (Component)component.MemberwiseClone();
-            clone.gameObject = copy;
-            copy.components.Add(clone);
-            copies[component] = clone;
-        }
-        foreach (Transform child in original.transform)
-        {
-            Copy(child.gameObject, copy.transform, copies);
-        }
+        Engine.Fill(copy.components.ToArray());
+        return copy.GetComponent<T>();
     }
 }
 
@@ -62,15 +38,6 @@ public class Component : Object
     public Transform transform => gameObject.transform;
     public T GetComponent<T>() => gameObject.GetComponent<T>();
     internal void Call(string method) => GetType().GetMethod(method, Engine.Members)?.Invoke(this, null);
-
-    internal void Wake()
-    {
-        Call("Awake");
-        if (gameObject.activeInHierarchy)
-        {
-            Call("OnEnable");
-        }
-    }
 }
 
 public class Transform : Component, IEnumerable
@@ -93,7 +60,7 @@ public class MonoBehaviour : Component
 {
     internal bool started;
     public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
-    public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time));
+    public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName));
 
     public void StartCoroutine(IEnumerator routine)
     {
@@ -101,9 +68,9 @@ public class MonoBehaviour : Component
         Engine.Step(Engine.routines[^1]);
     }
 
-    IEnumerator Later(string methodName, float time)
+    IEnumerator Later(string methodName)
     {
-        yield return new WaitForSeconds(time);
+        yield return null;
         Call(methodName);
     }
 }
@@ -143,7 +110,11 @@ public class GameObject : Object
         component.gameObject = this;
         component.name = name;
         components.Add(component);
-        component.Wake();
+        component.Call("Awake");
+        if (activeInHierarchy)
+        {
+            component.Call("OnEnable");
+        }
         return component;
     }
 }
@@ -215,7 +186,6 @@ public class Routine
 {
     public MonoBehaviour owner;
     public IEnumerator steps;
-    public float wake;
 }
 
 public static class Engine
@@ -223,10 +193,37 @@ public static class Engine
     public const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     public static List<GameObject> objects = new List<GameObject>();
     public static List<Routine> routines = new List<Routine>();
-    public static float time;
     public static void Print(Object obj, string shown) => Console.WriteLine("[" + obj.name + "] " + shown);
     public static GameObject Find(string name) => objects.Find(o => o.name == name);
     public static Component Find(Type type) => objects.Find(o => o.activeInHierarchy && o.components.Exists(type.IsInstanceOfType))?.components.Find(type.IsInstanceOfType);
+
+    // A serialized field gets the scene's own script of its type, else a new child named after it.
+    public static void Fill(params Component[] components)
+    {
+        foreach (Component component in components)
+        {
+            foreach (FieldInfo field in component.GetType().GetFields(Members))
+            {
+                Type type = field.FieldType;
+                if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && type.IsSubclassOf(typeof(Object)) && field.GetValue(component) == null)
+                {
+                    object value = type.Namespace == null ? Find(type) : null;
+                    if (value == null)
+                    {
+                        GameObject child = new GameObject(field.Name);
+                        child.transform.SetParent(component.transform);
+                        child.SetActive(type != typeof(GameObject));
+                        value = type == typeof(GameObject) ? child : child.AddComponent(type);
+                        if (type.Namespace == null)
+                        {
+                            Fill((Component)value);
+                        }
+                    }
+                    field.SetValue(component, value);
+                }
+            }
+        }
+    }
 
     internal static void Remove(GameObject gameObject)
     {
@@ -244,16 +241,11 @@ public static class Engine
         {
             routines.Remove(routine);
         }
-        else if (routine.steps.Current is WaitForSeconds wait)
-        {
-            routine.wake = time + wait.seconds;
-        }
     }
 
     public static void Frame()
     {
-        time += 0.1f;
-        List<Routine> due = routines.FindAll(r => r.wake <= time);
+        Routine[] due = routines.ToArray();
         foreach (GameObject gameObject in objects.ToArray())
         {
             foreach (MonoBehaviour behaviour in gameObject.components.FindAll(c => c is MonoBehaviour && gameObject.activeInHierarchy))
