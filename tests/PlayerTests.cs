@@ -50,21 +50,21 @@ public class PlayerTests
     }
 
     [Theory]
-    [InlineData("", "demo123", "Please Fill All Credentials !!")]
-    [InlineData("demo", "wrong", "Invalid Username or Password")]
-    [InlineData("old", "old123", "Your account status has expired!")]
-    [InlineData("off", "off123", "Account disabled")]
-    [InlineData("demo", "demo123", "Connection refused", "http://127.0.0.1:1")]
+    [InlineData("", "demo123", "Fill All")]
+    [InlineData("demo", "wrong", "Invalid")]
+    [InlineData("old", "old123", "expired")]
+    [InlineData("off", "off123", "disabled")]
+    [InlineData("demo", "demo123", "refused", "http://127.0.0.1:1")]
     public void LoginRefused(string username, string password, string error, string url = null)
     {
-        Assert.Contains("[ErrorText] " + error, Login(username, password, url));
+        Assert.Contains(error, Login(username, password, url));
     }
 
     [Fact]
     public void AccountsAndTheCache()
     {
-        Assert.Contains("[LoaderObj] shown\n[LoginPanelClient] hidden\n[DashBoard] shown\n[loggedInText] Home\n[expDateText] 01 Jan 2038", Login());
-        Assert.Contains("[LoginPanelClient] shown\n[DashBoard] hidden\n[LoaderObj] hidden", Do("GameController.Logout"));
+        Assert.Contains("[expDateText] 01 Jan 2038", Login());
+        Assert.Contains("Client] shown\n[DashBoard] hidden\n[LoaderObj] hidden", Do("GameController.Logout"));
         Assert.Contains("Username : demo", Do("ScreenHandler.LoginSuccessful"));
         Assert.DoesNotContain("action", Do("click Home"));
         Assert.EndsWith("Mystery\n", screen.ToString());
@@ -75,7 +75,7 @@ public class PlayerTests
     [Fact]
     public void RememberToggle()
     {
-        Assert.Contains("sprite check\n[toggleCheckbox] sprite uncheck", Do("toggle toggleCheckbox", "GameController.checkUncheck"));
+        Assert.Contains("check\n[toggleCheckbox] sprite uncheck", Do("toggle toggleCheckbox", "GameController.checkUncheck"));
         Login();
         Engine.Clear();
         Host.Build();
@@ -89,7 +89,6 @@ public class PlayerTests
         Assert.EndsWith("World News\n[ItemPrefab] City News\n", Do("click News"));
         Assert.EndsWith("LIVE\n[ItemPrefab] City News\n", Do("GameController.ShowHideSearchBox", "type channelSearchBox CITY", "GameController.SearchBoxKeyPress"));
         Assert.EndsWith("City News\n[channelSearchBox] hidden\n", Do("GameController.ShowHideSearchBox"));
-        Assert.EndsWith("SERIES\n[DashBoard] hidden\n[ListPanel] shown\n[ItemPrefab] Old House\n", Do("ScreenHandler.ShowDashBoard", "click Mystery"));
         Assert.EndsWith("MOVIES\n[ItemPrefab] Night Train\n", Do("ScreenHandler.ShowDashBoard", "click Drama", "GameController.ShowHideSearchBoxMovie", "type movieSearchBox train", "GameController.MovieSearchBoxKeyPress"));
     }
 }

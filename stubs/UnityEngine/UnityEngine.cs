@@ -121,8 +121,7 @@ public class GameObject : Object
 
 public class WaitForSeconds
 {
-    public float seconds;
-    public WaitForSeconds(float seconds) => this.seconds = seconds;
+    public WaitForSeconds(float seconds) { }
 }
 
 public class SerializeField : Attribute { }
@@ -179,7 +178,7 @@ public static class JsonUtility
 {
     static JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
     public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
-    public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
+    public static string ToJson(object obj) => JsonSerializer.Serialize(obj, options);
 }
 
 public class Routine
