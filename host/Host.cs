@@ -38,6 +38,7 @@ public class Host
         prefabs.SetActive(false);
         Engine.Find("UserTilePrefab").AddComponent<Button>().transform.SetParent(prefabs.transform);
         Engine.Find("ItemPrefab").AddComponent<Text>().transform.SetParent(prefabs.transform);
+        GameController.Instance.umpPlayerObj_Mov.AddComponent<UniversalMediaPlayer>();
         Engine.Run();
     }
 

@@ -51,17 +51,23 @@ public class APIhandler : MonoBehaviour
         }, api + "get_live_categories", api + "get_live_streams", api + "get_vod_categories", api + "get_vod_streams", api + "get_series_categories", api + "get_series"));
     }
 
-    // Not written (issue 5): see the README.
     public IEnumerator Movie_Info(string streamId)
     {
-        yield break;
+        return Get(answers =>
+        {
+            controller.currentMovieInfo = JsonUtility.FromJson<Movie_INFO>(answers[0]);
+            controller.Call_MovieInfoGetSuccesFully();
+        }, UserApi() + "get_vod_info&vod_id=" + streamId);
     }
 
+    // Not written (issue 5): see the README.
     public void CallGetSeries_Channel(string seriesId, bool isEpisode)
     {
     }
 
     string Api(string link, string username, string password) => link + "/" + loginApi + "username=" + username + "&password=" + password;
+
+    string UserApi() => Api(controller.CreateClientUrl(), controller.CurrentUserData.user_info.username, controller.CurrentUserData.user_info.password) + "&action=";
 
     List<T> Items<T>(string array) => JsonUtility.FromJson<JsonList<T>>("{\"items\":" + array + "}").items;
 

@@ -572,7 +572,7 @@ public class GameController : MonoBehaviour
 
     }
 
-    private string CreateClientUrl()
+    public string CreateClientUrl()
     {
         if (CurrentUserData.server_info.server_protocol == "http")
         {

@@ -1,12 +1,33 @@
 using UnityEngine;
+using UnityEngine.UI;
 
-// Not written (issue 5): see the README.
 public class MovieInformation : MonoBehaviour
 {
     public static MovieInformation Instance;
 
-    private void Awake() => Instance = this;
+    [SerializeField] private Text MovieName, MoviePlot;
 
+    GameController controller => GameController.Instance;
+
+    private void Awake()
+    {
+        Instance = this;
+        controller.MovieInfoGetSuccesFully += ShowMovie;
+    }
+
+    void ShowMovie()
+    {
+        AvailableChannel movie = controller.currentMovieInfo.movie_data;
+        user_info user = controller.CurrentUserData.user_info;
+        MovieName.text = movie.name;
+        MoviePlot.text = controller.currentMovieInfo.info.plot;
+        controller.umpPlayerObj_Mov.SetActive(true);
+        UniversalMediaPlayer player = controller.umpPlayerObj_Mov.GetComponent<UniversalMediaPlayer>();
+        player.Path = controller.CreateClientUrl() + "/movie/" + user.username + "/" + user.password + "/" + movie.stream_id + "." + movie.container_extension;
+        player.Play();
+    }
+
+    // Not written (issue 5): see the README.
     public void SetNextVideo()
     {
     }

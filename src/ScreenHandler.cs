@@ -54,11 +54,11 @@ public class ScreenHandler : MonoBehaviour
     }
 
     // An item of the current category whose name holds the search box's text.
-    void CreateTile(string category, string name, InputField searchBox)
+    void CreateTile(string category, string name, InputField searchBox, UnityAction onClick)
     {
         if (category == controller.CurrentCategories.category_id && name.ToLower().Contains(searchBox.text.ToLower()))
         {
-            CreateTile(ListPanel.transform, name, null);
+            CreateTile(ListPanel.transform, name, onClick);
         }
     }
 
@@ -76,7 +76,7 @@ public class ScreenHandler : MonoBehaviour
         controller.CurrentCategories = category;
         foreach (AvailableChannel channel in ShowList("LIVE").available_channele_LiveStream)
         {
-            CreateTile(channel.category_id, channel.name, controller.UIControllerInstance.channelSearchBox);
+            CreateTile(channel.category_id, channel.name, controller.UIControllerInstance.channelSearchBox, null);
         }
     }
 
@@ -97,7 +97,7 @@ public class ScreenHandler : MonoBehaviour
     {
         foreach (AvailableChannel movie in ShowList("MOVIES").available_channele_Movie)
         {
-            CreateTile(movie.category_id, movie.name, controller.UIControllerInstance.movieSearchBox);
+            CreateTile(movie.category_id, movie.name, controller.UIControllerInstance.movieSearchBox, () => controller.CallMovieInfo(movie.stream_id.ToString()));
         }
     }
 
@@ -105,7 +105,7 @@ public class ScreenHandler : MonoBehaviour
     {
         foreach (AvailableChannel_Stream series in ShowList("SERIES").available_channels_SeriesStream)
         {
-            CreateTile(series.category_id, series.name, controller.UIControllerInstance.movieSearchBox);
+            CreateTile(series.category_id, series.name, controller.UIControllerInstance.movieSearchBox, null);
         }
     }
 

@@ -24,7 +24,7 @@ public class Categories
 
 public class AvailableChannel
 {
-    public string name, category_id;
+    public string name, category_id, container_extension;
     public int stream_id;
 }
 
@@ -40,6 +40,13 @@ public class Episode
 
 public class Movie_INFO
 {
+    public MovieDetails info;
+    public AvailableChannel movie_data;
+}
+
+public class MovieDetails
+{
+    public string plot;
 }
 
 public class ServerAPIDATA

@@ -91,4 +91,11 @@ public class PlayerTests
         Assert.EndsWith("City News\n[channelSearchBox] hidden\n", Do("GameController.ShowHideSearchBox"));
         Assert.EndsWith("MOVIES\n[ItemPrefab] Night Train\n", Do("ScreenHandler.ShowDashBoard", "click Drama", "GameController.ShowHideSearchBoxMovie", "type movieSearchBox train", "GameController.MovieSearchBoxKeyPress"));
     }
+
+    [Fact]
+    public void Movie()
+    {
+        Login();
+        Assert.Contains("river.\n[umpPlayerObj_Mov] shown\n[umpPlayerObj_Mov] playing " + link + "/movie/demo/demo123/201.mp4", Do("click Drama", "click The River"));
+    }
 }

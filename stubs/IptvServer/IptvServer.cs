@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -39,6 +40,11 @@ public class IptvServer
         if (user?["password"].ToString() != query["password"])
         {
             return JsonNode.Parse("{\"user_info\":{\"auth\":0}}");
+        }
+        if (query["vod_id"] != null)
+        {
+            JsonNode movie = data["get_vod_streams"].AsArray().First(m => m["stream_id"].ToString() == query["vod_id"]).DeepClone();
+            return new JsonObject { ["info"] = movie["info"].DeepClone(), ["movie_data"] = movie };
         }
         if (query["action"] != null)
         {

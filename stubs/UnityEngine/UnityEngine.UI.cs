@@ -90,4 +90,9 @@ namespace UnityEngine.UI
     }
 }
 
-public class UniversalMediaPlayer : MonoBehaviour { }
+public class UniversalMediaPlayer : MonoBehaviour
+{
+    public string Path;
+
+    public void Play() => Engine.Print(this, "playing " + Path);
+}
