@@ -1,6 +1,5 @@
 // The start: builds the scene, runs its frames and reads typed actions.
 using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -83,7 +82,7 @@ public class Host
             }
             if (tile != null && shown.activeInHierarchy && shown.GetComponent<Text>()?.text == text)
             {
-                tile.gameObject.components.OfType<IPointerClickHandler>().ToList().ForEach(handler => handler.OnPointerClick(click));
+                tile.GetComponent<IPointerClickHandler>().OnPointerClick(click);
                 return;
             }
         }

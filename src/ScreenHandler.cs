@@ -53,7 +53,6 @@ public class ScreenHandler : MonoBehaviour
         tile.onClick.AddListener(onClick);
     }
 
-    // An item of the current category whose name holds the search box's text.
     void CreateTile(string category, string name, InputField searchBox, UnityAction onClick)
     {
         if (category == controller.CurrentCategories.category_id && name.ToLower().Contains(searchBox.text.ToLower()))

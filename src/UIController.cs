@@ -14,6 +14,9 @@ public class UIController : MonoBehaviour
     [SerializeField] private InputField userName, password, link, nickName;
     [SerializeField] private GameObject manageUsersButton;
     [SerializeField] private Text loggedInText, expDateText;
+    [SerializeField] private Image fullScreenPanel;
+
+    private Transform playerParent;
 
     public string UserName() => userName.text;
 
@@ -39,8 +42,13 @@ public class UIController : MonoBehaviour
         movieSearchBox.text = string.Empty;
     }
 
-    // Not written (issue 5): see the README.
     public void PlayToFullScreenToggle(bool fullScreen, RectTransform playerImage, GameObject exitIndicator)
     {
+        if (fullScreen)
+        {
+            playerParent = playerImage.parent;
+        }
+        playerImage.SetParent(fullScreen ? fullScreenPanel.transform : playerParent);
+        exitIndicator.SetActive(fullScreen);
     }
 }

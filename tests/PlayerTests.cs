@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// The jobs through the host's scene and typed actions, the server stand-in on a free port.
 public class PlayerTests
 {
     static string link = StartServer();
@@ -97,5 +96,8 @@ public class PlayerTests
     {
         Login();
         Assert.Contains("river.\n[umpPlayerObj_Mov] shown\n[umpPlayerObj_Mov] playing " + link + "/movie/demo/demo123/201.mp4", Do("click Drama", "click The River"));
+        Do("GameController.ToggleFullScreen Movie");
+        Assert.Equal("fullScreenPanel", Engine.Find("umpRawImage_Mov").transform.parent.name);
+        Assert.EndsWith("Mov] hidden\n[ExitPopup] shown\n", Do("key Escape", "key Escape"));
     }
 }

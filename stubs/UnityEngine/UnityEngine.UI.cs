@@ -60,11 +60,9 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        private Sprite shown;
+        public Sprite sprite { set => Engine.Print(this, "sprite " + value.name); }
 
-        public Sprite sprite { get => shown; set { shown = value; Engine.Print(this, "sprite " + value.name); } }
-
-        public Sprite overrideSprite { get => shown; set => sprite = value; }
+        public Sprite overrideSprite { set => sprite = value; }
     }
 
     public class Button : MonoBehaviour, IPointerClickHandler

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: what the scripts call, printing what a screen would show.
-// Engine, Input.pressed and Application.quit are its own, for the host and the tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -196,7 +195,6 @@ public static class Engine
     public static GameObject Find(string name) => objects.Find(o => o.name == name);
     public static Component Find(Type type) => objects.Find(o => o.activeInHierarchy && o.components.Exists(type.IsInstanceOfType))?.components.Find(type.IsInstanceOfType);
 
-    // A serialized field gets the scene's own script of its type, else a new child named after it.
     public static void Fill(params Component[] components)
     {
         foreach (Component component in components)
