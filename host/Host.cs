@@ -1,4 +1,3 @@
-// The start: builds the scene, runs its frames and reads typed actions.
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -60,12 +60,12 @@ public class APIhandler : MonoBehaviour
         }, UserApi() + "get_vod_info&vod_id=" + streamId);
     }
 
-    // Not written (issue 5): see the README.
+    // Not written: see the README.
     public void CallGetSeries_Channel(string seriesId, bool isEpisode)
     {
     }
 
-    string Api(string link, string username, string password) => link + "/" + loginApi + "username=" + username + "&password=" + password;
+    string Api(string link, string username, string password) => link + "/" + loginApi + "username=" + System.Uri.EscapeDataString(username) + "&password=" + System.Uri.EscapeDataString(password);
 
     string UserApi() => Api(controller.CreateClientUrl(), controller.CurrentUserData.user_info.username, controller.CurrentUserData.user_info.password) + "&action=";
 

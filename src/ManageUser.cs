@@ -34,7 +34,7 @@ public class ManageUser : MonoBehaviour, IPointerClickHandler
         string url = userdata.server_info.server_protocol + "://" +
                      userdata.server_info.url + ":" +
                      userdata.server_info.port + "/" +
-                     GameController.Instance.APIhandlerInstance.loginApi + "username=" + userdata.user_info.username + "&password=" + userdata.user_info.password;
+                     GameController.Instance.APIhandlerInstance.loginApi + "username=" + System.Uri.EscapeDataString(userdata.user_info.username) + "&password=" + System.Uri.EscapeDataString(userdata.user_info.password);
         using (WWW www = new WWW(url))
         {
 

@@ -23,11 +23,11 @@ public class MovieInformation : MonoBehaviour
         MoviePlot.text = controller.currentMovieInfo.info.plot;
         controller.umpPlayerObj_Mov.SetActive(true);
         UniversalMediaPlayer player = controller.umpPlayerObj_Mov.GetComponent<UniversalMediaPlayer>();
-        player.Path = controller.CreateClientUrl() + "/movie/" + user.username + "/" + user.password + "/" + movie.stream_id + "." + movie.container_extension;
+        player.Path = controller.CreateClientUrl() + "/movie/" + System.Uri.EscapeDataString(user.username) + "/" + System.Uri.EscapeDataString(user.password) + "/" + movie.stream_id + "." + movie.container_extension;
         player.Play();
     }
 
-    // Not written (issue 5): see the README.
+    // Not written: see the README.
     public void SetNextVideo()
     {
     }

@@ -108,7 +108,7 @@ public class ScreenHandler : MonoBehaviour
         }
     }
 
-    // Not written (issue 5): see the README.
+    // Not written: see the README.
     public void CallCreateEpisodeListPanel(bool isEpisode)
     {
     }

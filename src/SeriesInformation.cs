@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Not written (issue 5): see the README.
+// Not written: see the README.
 public class SeriesInformation : MonoBehaviour
 {
     public static SeriesInformation Instance;

@@ -58,7 +58,6 @@ public class ServerAPIDATA
     public List<Episode> available_episodes = new();
 }
 
-// JsonUtility reads and writes a JSON array only inside an object.
 public class JsonList<T>
 {
     public List<T> items = new();

@@ -35,7 +35,7 @@ public class PlayerTests
         return screen.ToString();
     }
 
-    string Login(string username = "demo", string password = "demo123", string url = null)
+    string Login(string username = "demo", string password = "demo#123", string url = null)
     {
         return Do("type userName " + username, "type password " + password, "type link " + (url ?? link), "type nickName Home", "GameController.LoginUser");
     }
@@ -49,7 +49,7 @@ public class PlayerTests
     }
 
     [Theory]
-    [InlineData("", "demo123", "Fill All")]
+    [InlineData("", "", "Fill All")]
     [InlineData("demo", "wrong", "Invalid")]
     [InlineData("old", "old123", "expired")]
     [InlineData("off", "off123", "disabled")]
@@ -95,7 +95,7 @@ public class PlayerTests
     public void Movie()
     {
         Login();
-        Assert.Contains("river.\n[umpPlayerObj_Mov] shown\n[umpPlayerObj_Mov] playing " + link + "/movie/demo/demo123/201.mp4", Do("click Drama", "click The River"));
+        Assert.Contains("river.\n[umpPlayerObj_Mov] shown\n[umpPlayerObj_Mov] playing " + link + "/movie/demo/demo%23123/201.mp4", Do("click Drama", "click The River"));
         Do("GameController.ToggleFullScreen Movie");
         Assert.Equal("fullScreenPanel", Engine.Find("umpRawImage_Mov").transform.parent.name);
         Assert.EndsWith("Mov] hidden\n[ExitPopup] shown\n", Do("key Escape", "key Escape"));
