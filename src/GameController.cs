@@ -14,7 +14,7 @@ public class GameController : MonoBehaviour
     public delegate void UserDelete(USERDATA userdata);
     public event UserDelete DeleteUserSuccessful;
     public event GameHandler MovieInfoGetSuccesFully;
-    public event GameHandler SeiesInfoGetSuccessFully;
+    public event GameHandler SeriesInfoGetSuccessFully;
     [DllImport("user32.dll")]
     static extern bool ShowWindow(IntPtr hwnd, int nCmdShow);
 
@@ -388,9 +388,9 @@ public class GameController : MonoBehaviour
         FindObjectOfType<APIhandler>().CallGetSeries_Channel(currentAvailableChannel_Stream.series_id.ToString(), false);
         
 
-        if (SeiesInfoGetSuccessFully != null) 
+        if (SeriesInfoGetSuccessFully != null) 
         {
-            SeiesInfoGetSuccessFully();
+            SeriesInfoGetSuccessFully();
         }
 
     }
