@@ -355,18 +355,18 @@ public class GameController : MonoBehaviour
     }
 
 
-    public void OpenChannelListPanel(Categories catergory)
+    public void OpenChannelListPanel(Categories category)
     {
-        ScreenHandlerInstance.OpenChannelListPanel(catergory);
+        ScreenHandlerInstance.OpenChannelListPanel(category);
 
     }
     
 
 
-    public void OpenMovieListPanel(Categories catergory, frame8.ScrollRectItemsAdapter.IPTVScroolView_MovieCategory iptv, TypeOfChannels typeOfChannels)
+    public void OpenMovieListPanel(Categories category, frame8.ScrollRectItemsAdapter.IPTVScroolView_MovieCategory iptv, TypeOfChannels typeOfChannels)
     {
 
-        ScreenHandlerInstance.OpenMovieListPanel(catergory, iptv, typeOfChannels);
+        ScreenHandlerInstance.OpenMovieListPanel(category, iptv, typeOfChannels);
 
     }
 
