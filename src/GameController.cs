@@ -117,7 +117,7 @@ public class GameController : MonoBehaviour
 
             if (PlayerPrefs.GetInt("PlayerLoginOnce") == 1)
             {
-                UIControllerInstance.toggleCheckbox.GetComponent<Toggle>().isOn = true;
+                UIControllerInstance.toggleCheckbox.isOn = true;
             }
 
             UIControllerInstance.toggleCheckbox.onValueChanged.AddListener(OnTargetToggleValueChanged);
@@ -555,7 +555,7 @@ public class GameController : MonoBehaviour
     public void checkUncheck()
     {
 
-        if (UIControllerInstance.toggleCheckbox.GetComponent<Toggle>().isOn)
+        if (UIControllerInstance.toggleCheckbox.isOn)
         {
 
 
